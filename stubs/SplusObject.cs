@@ -67,7 +67,6 @@ namespace Crestron.Logos.SplusObjects
         static readonly Dictionary<string, SplusStructureBase> Nvram = new Dictionary<string, SplusStructureBase>();
 
         readonly string instanceName;
-        SplusStructureBase nvram;
 
         // The joins, by join number, that LogosSplusInitialize fills and the processor wires.
         public readonly Dictionary<uint, DigitalInput> m_DigitalInputList = new Dictionary<uint, DigitalInput>();
@@ -87,7 +86,6 @@ namespace Crestron.Logos.SplusObjects
         /// in the last module of the same instance name, then keeps this structure.</summary>
         protected SplusStructureBase NVRAM
         {
-            get { return nvram; }
             set
             {
                 lock (Nvram)
@@ -97,7 +95,6 @@ namespace Crestron.Logos.SplusObjects
                             kept.SetValue(value, kept.GetValue(last));
                     Nvram[instanceName] = value;
                 }
-                nvram = value;
             }
         }
 
