@@ -93,20 +93,20 @@ namespace UserModule_WELRAFEN_FADER_LEVEL_CONTROL_QU_R0_0
         object FDRLVL_OnChange_0 ( Object __EventInfo__ )
         
             { 
-            Crestron.Logos.SplusObjects.SignalEventArgs __context__ = (Crestron.Logos.SplusObjects.SignalEventArgs)__EventInfo__;
+            Crestron.Logos.SplusObjects.SignalEventArgs __SignalEventArg__ = (Crestron.Logos.SplusObjects.SignalEventArgs)__EventInfo__;
             try
             {
-                SplusExecutionContext __SplusExecutionContext = SplusThreadStartCode(__context__);
-                __SplusExecutionContext.SourceCodeLine = 149;
+                SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
+                __context__.SourceCodeLine = 149;
                 // The level is stored before the message is built, because the message and the
                 // feedback both read the stored value.
                 _SplusNVRAM.NLVL = (ushort) ( FDRLVL.UshortValue ) ; 
-                __SplusExecutionContext.SourceCodeLine = 150;
-                BUILDLVL (  __SplusExecutionContext  ) ; 
+                __context__.SourceCodeLine = 150;
+                BUILDLVL (  __context__  ) ; 
                 
             }
             catch(Exception e) { ObjectCatchHandler(e); }
-            finally { ObjectFinallyHandler( __context__ ); }
+            finally { ObjectFinallyHandler( __SignalEventArg__ ); }
             return this;
             
         }

@@ -107,10 +107,10 @@ namespace UserModule_WELRAFEN_MUTE_CONTROL_QU_R0_0
             object MUTEON_OnPush_0 ( Object __EventInfo__ )
             
                 { 
-                SignalEventArgs __eventInfo__ = (SignalEventArgs) __EventInfo__;
+                SignalEventArgs __SignalEventArg__ = (SignalEventArgs) __EventInfo__;
                 try
                 {
-                    SplusExecutionContext __context__ = SplusThreadStartCode(__eventInfo__);
+                    SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                     __context__.SourceCodeLine = 152;
                     _SplusNVRAM.NSTATE = (ushort) (1) ; 
                     __context__.SourceCodeLine = 153;
@@ -119,7 +119,7 @@ namespace UserModule_WELRAFEN_MUTE_CONTROL_QU_R0_0
                 catch(Exception e) { ObjectCatchHandler(e); }
                 finally
                 {
-                    ObjectFinallyHandler( __eventInfo__ );
+                    ObjectFinallyHandler( __SignalEventArg__ );
                 }
             return this;
             
@@ -131,10 +131,10 @@ namespace UserModule_WELRAFEN_MUTE_CONTROL_QU_R0_0
         object MUTEOFF_OnPush_1 ( Object __EventInfo__ )
         
             { 
-            SignalEventArgs __eventInfo__ = (SignalEventArgs) __EventInfo__;
+            SignalEventArgs __SignalEventArg__ = (SignalEventArgs) __EventInfo__;
             try
             {
-                SplusExecutionContext __context__ = SplusThreadStartCode(__eventInfo__);
+                SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                 __context__.SourceCodeLine = 157;
                 _SplusNVRAM.NSTATE = (ushort) (0) ; 
                 __context__.SourceCodeLine = 158;
@@ -143,7 +143,7 @@ namespace UserModule_WELRAFEN_MUTE_CONTROL_QU_R0_0
             catch(Exception e) { ObjectCatchHandler(e); }
             finally
             {
-                ObjectFinallyHandler( __eventInfo__ );
+                ObjectFinallyHandler( __SignalEventArg__ );
             }
         return this;
         
@@ -156,10 +156,10 @@ namespace UserModule_WELRAFEN_MUTE_CONTROL_QU_R0_0
     object MUTETOGGLE_OnRelease_2 ( Object __EventInfo__ )
     
         { 
-        SignalEventArgs __eventInfo__ = (SignalEventArgs) __EventInfo__;
+        SignalEventArgs __SignalEventArg__ = (SignalEventArgs) __EventInfo__;
         try
         {
-            SplusExecutionContext __context__ = SplusThreadStartCode(__eventInfo__);
+            SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
             __context__.SourceCodeLine = 162;
             _SplusNVRAM.NSTATE = (ushort) ( Functions.Not( _SplusNVRAM.NSTATE ) ) ; 
             __context__.SourceCodeLine = 163;
@@ -168,7 +168,7 @@ namespace UserModule_WELRAFEN_MUTE_CONTROL_QU_R0_0
         catch(Exception e) { ObjectCatchHandler(e); }
         finally
         {
-            ObjectFinallyHandler( __eventInfo__ );
+            ObjectFinallyHandler( __SignalEventArg__ );
         }
     return this;
     
