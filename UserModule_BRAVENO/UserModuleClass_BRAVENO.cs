@@ -131,8 +131,7 @@ namespace UserModule_BRAVENO
             var __SignalEventArg__ = (SignalEventArgs)__EventInfo__;
             try
             {
-                SplusExecutionContext __context__ = null;
-                __context__ = SplusThreadStartCode(__SignalEventArg__);
+                SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                 __context__.SourceCodeLine = 191;
                 _SplusNVRAM.NSTATE = (ushort) ( 1 ) ; 
                 __context__.SourceCodeLine = 192;
@@ -156,8 +155,7 @@ namespace UserModule_BRAVENO
             var __SignalEventArg__ = (SignalEventArgs)__EventInfo__;
             try
             {
-                SplusExecutionContext __context__ = null;
-                __context__ = SplusThreadStartCode(__SignalEventArg__);
+                SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                 __context__.SourceCodeLine = 196;
                 _SplusNVRAM.NSTATE = (ushort) ( 0 ) ; 
                 __context__.SourceCodeLine = 197;
@@ -181,8 +179,7 @@ namespace UserModule_BRAVENO
             var __SignalEventArg__ = (SignalEventArgs)__EventInfo__;
             try
             {
-                SplusExecutionContext __context__ = null;
-                __context__ = SplusThreadStartCode(__SignalEventArg__);
+                SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                 __context__.SourceCodeLine = 201;
                 // Functions.Not maps 0 to 1 and 1 to 0, so the state stays within the two values
                 // BUILDASSIGN handles.
