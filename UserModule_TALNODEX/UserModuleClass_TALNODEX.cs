@@ -34,16 +34,16 @@ namespace UserModule_TALNODEX
         {
             public __CEvent__() {}
             public new void Close() { base.Close(); }
-            public new int Reset() { return (base.Reset() == true) ? 1 : 0; }
-            public new int Set() { return (base.Set() == true) ? 1 : 0; }
-            public new int Wait( int timeOutInMs ) { return (base.Wait( timeOutInMs ) == true) ? 1 : 0; }
+            public new int Reset() { return base.Reset() ? 1 : 0; }
+            public new int Set() { return base.Set() ? 1 : 0; }
+            public new int Wait( int timeOutInMs ) { return base.Wait( timeOutInMs ) ? 1 : 0; }
        }
        public class __CMutex__ : CMutex
        {
             public __CMutex__() {}
             public new void Close() { base.Close(); }
             public new void ReleaseMutex() { base.ReleaseMutex(); }
-            public new int WaitForMutex() { return (base.WaitForMutex() == true) ? 1 : 0; }
+            public new int WaitForMutex() { return base.WaitForMutex() ? 1 : 0; }
         } 
         
         DigitalInput ASSIGNON;
