@@ -4,12 +4,6 @@ namespace UserModule_WELRAFEN_MUTE_CONTROL_QU_R0_0
     using Crestron.Logos.SplusLibrary;
     using Crestron.Logos.SplusObjects;
     using Crestron.SimplSharp;
-    using Crestron.SimplSharp.CrestronIO;
-    using Crestron.SimplSharpPro.UI;
-    using Crestron.SimplSharpPro.Fusion;
-    using Crestron.SimplSharpPro.DM;
-    using Crestron.SimplSharpPro;
-    using Crestron.SimplSharpPro.DeviceSupport;
 
         /// <summary>
         /// Mutes one mixer channel by sending MIDI on TOMIXER and reports the state on two feedback

@@ -1,6 +1,6 @@
-// Stand-in for the processor's module runtime (namespace Crestron.SimplSharp and the namespaces
-// that the mute module names): the events, mutexes and critical section that the modules declare,
-// as the module files use them. The runtime itself is not to be had; this is a small replacement.
+// Stand-in for the processor's module runtime (namespace Crestron.SimplSharp): the events, mutexes
+// and critical section that the modules declare, as the module files use them. The runtime itself
+// is not to be had; this is a small replacement.
 using System.Threading;
 
 namespace Crestron.SimplSharp
@@ -31,11 +31,3 @@ namespace Crestron.SimplSharp
     {
     }
 }
-
-// The mute module names these namespaces and uses nothing in them.
-namespace Crestron.SimplSharp.CrestronIO { }
-namespace Crestron.SimplSharpPro { }
-namespace Crestron.SimplSharpPro.UI { }
-namespace Crestron.SimplSharpPro.Fusion { }
-namespace Crestron.SimplSharpPro.DM { }
-namespace Crestron.SimplSharpPro.DeviceSupport { }
