@@ -83,9 +83,9 @@ namespace UserModule_BRAVENO
             { 
             
             __context__.SourceCodeLine = 173;
-            ASSIGNONFB  .Value = (ushort) ( _SplusNVRAM.NSTATE ) ; 
+            ASSIGNONFB  .Value = _SplusNVRAM.NSTATE ; 
             __context__.SourceCodeLine = 174;
-            ASSIGNOFFFB  .Value = (ushort) ( Functions.Not( _SplusNVRAM.NSTATE ) ) ; 
+            ASSIGNOFFFB  .Value = Functions.Not( _SplusNVRAM.NSTATE ) ; 
             
             }
             
@@ -133,7 +133,7 @@ namespace UserModule_BRAVENO
             {
                 SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                 __context__.SourceCodeLine = 191;
-                _SplusNVRAM.NSTATE = (ushort) ( 1 ) ; 
+                _SplusNVRAM.NSTATE = 1 ; 
                 __context__.SourceCodeLine = 192;
                 BUILDASSIGN ( __context__ ) ; 
                 
@@ -157,7 +157,7 @@ namespace UserModule_BRAVENO
             {
                 SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                 __context__.SourceCodeLine = 196;
-                _SplusNVRAM.NSTATE = (ushort) ( 0 ) ; 
+                _SplusNVRAM.NSTATE = 0 ; 
                 __context__.SourceCodeLine = 197;
                 BUILDASSIGN ( __context__ ) ; 
                 
@@ -222,7 +222,7 @@ namespace UserModule_BRAVENO
                     // Type 1 starts at 0, so INCONTROLCHNL 1 gives byte 0 and INCONTROLCHNL 8
                     // gives byte 7. A type outside 1..10 matches no case and leaves CCTRLCHNL[1]
                     // unset.
-                    CCTRLCHNL [ 1]  .UpdateValue ( Functions.Chr (  (int) ( INCONTROLCHNL  .Value - 1 ) )  ) ; 
+                    CCTRLCHNL [ 1]  .UpdateValue ( Functions.Chr ( INCONTROLCHNL  .Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 215;
                     break ; 
                     }
@@ -231,7 +231,7 @@ namespace UserModule_BRAVENO
                     
                     {
                     __context__.SourceCodeLine = 219;
-                    CCTRLCHNL [ 1]  .UpdateValue ( Functions.Chr (  (int) ( 8 + INCONTROLCHNL  .Value - 1 ) )  ) ; 
+                    CCTRLCHNL [ 1]  .UpdateValue ( Functions.Chr ( 8 + INCONTROLCHNL  .Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 220;
                     break ; 
                     }
@@ -240,7 +240,7 @@ namespace UserModule_BRAVENO
                     
                     {
                     __context__.SourceCodeLine = 224;
-                    CCTRLCHNL [ 1]  .UpdateValue ( Functions.Chr (  (int) ( 16 + INCONTROLCHNL  .Value - 1 ) )  ) ; 
+                    CCTRLCHNL [ 1]  .UpdateValue ( Functions.Chr ( 16 + INCONTROLCHNL  .Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 225;
                     break ; 
                     }
@@ -249,7 +249,7 @@ namespace UserModule_BRAVENO
                     
                     {
                     __context__.SourceCodeLine = 229;
-                    CCTRLCHNL [ 1]  .UpdateValue ( Functions.Chr (  (int) ( 32 + INCONTROLCHNL  .Value - 1 ) )  ) ; 
+                    CCTRLCHNL [ 1]  .UpdateValue ( Functions.Chr ( 32 + INCONTROLCHNL  .Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 230;
                     break ; 
                     }
@@ -258,7 +258,7 @@ namespace UserModule_BRAVENO
                     
                     {
                     __context__.SourceCodeLine = 234;
-                    CCTRLCHNL [ 1]  .UpdateValue ( Functions.Chr (  (int) ( 64 + INCONTROLCHNL  .Value - 1 ) )  ) ; 
+                    CCTRLCHNL [ 1]  .UpdateValue ( Functions.Chr ( 64 + INCONTROLCHNL  .Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 235;
                     break ; 
                     }
@@ -267,7 +267,7 @@ namespace UserModule_BRAVENO
                     
                     {
                     __context__.SourceCodeLine = 239;
-                    CCTRLCHNL [ 1]  .UpdateValue ( Functions.Chr (  (int) ( 80 + INCONTROLCHNL  .Value - 1 ) )  ) ; 
+                    CCTRLCHNL [ 1]  .UpdateValue ( Functions.Chr ( 80 + INCONTROLCHNL  .Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 240;
                     break ; 
                     }
@@ -279,7 +279,7 @@ namespace UserModule_BRAVENO
                     // The offset for type 7 (104) is higher than the offset for type 8 (96). The
                     // cases do not rise in order, so each offset stands on its own and should not
                     // be rearranged as a sequence.
-                    CCTRLCHNL [ 1]  .UpdateValue ( Functions.Chr (  (int) ( 104 + INCONTROLCHNL  .Value - 1 ) )  ) ; 
+                    CCTRLCHNL [ 1]  .UpdateValue ( Functions.Chr ( 104 + INCONTROLCHNL  .Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 245;
                     break ; 
                     }
@@ -288,7 +288,7 @@ namespace UserModule_BRAVENO
                     
                     {
                     __context__.SourceCodeLine = 249;
-                    CCTRLCHNL [ 1]  .UpdateValue ( Functions.Chr (  (int) ( 96 + INCONTROLCHNL  .Value - 1 ) )  ) ; 
+                    CCTRLCHNL [ 1]  .UpdateValue ( Functions.Chr ( 96 + INCONTROLCHNL  .Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 250;
                     break ; 
                     }
@@ -299,7 +299,7 @@ namespace UserModule_BRAVENO
                     __context__.SourceCodeLine = 254;
                     // Type 9 starts at 103, so its first channel gives the same byte as type 7
                     // channel 0 would. With INCONTROLCHNL 1 the byte here is 103.
-                    CCTRLCHNL [ 1]  .UpdateValue ( Functions.Chr (  (int) ( 103 + INCONTROLCHNL  .Value - 1 ) )  ) ; 
+                    CCTRLCHNL [ 1]  .UpdateValue ( Functions.Chr ( 103 + INCONTROLCHNL  .Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 255;
                     break ; 
                     }
@@ -308,7 +308,7 @@ namespace UserModule_BRAVENO
                     
                     {
                     __context__.SourceCodeLine = 259;
-                    CCTRLCHNL [ 1]  .UpdateValue ( Functions.Chr (  (int) ( 108 + INCONTROLCHNL  .Value - 1 ) )  ) ; 
+                    CCTRLCHNL [ 1]  .UpdateValue ( Functions.Chr ( 108 + INCONTROLCHNL  .Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 260;
                     break ; 
                     }
@@ -323,7 +323,7 @@ namespace UserModule_BRAVENO
                     
                     {
                     __context__.SourceCodeLine = 267;
-                    CCTRLCHNL [ 2]  .UpdateValue ( Functions.Chr (  (int) ( OUTCONTROLCHNL  .Value - 1 ) )  ) ; 
+                    CCTRLCHNL [ 2]  .UpdateValue ( Functions.Chr ( OUTCONTROLCHNL  .Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 268;
                     break ; 
                     }
@@ -334,7 +334,7 @@ namespace UserModule_BRAVENO
                     __context__.SourceCodeLine = 272;
                     // Output type 2 always sends byte 7 and ignores OUTCONTROLCHNL. An output type
                     // outside 1..5 leaves CCTRLCHNL[2] unset.
-                    CCTRLCHNL [ 2]  .UpdateValue ( Functions.Chr (  (int) ( 7 )  ) ) ; 
+                    CCTRLCHNL [ 2]  .UpdateValue ( Functions.Chr ( 7 ) ) ; 
                     __context__.SourceCodeLine = 273;
                     break ; 
                     }
@@ -343,7 +343,7 @@ namespace UserModule_BRAVENO
                     
                     {
                     __context__.SourceCodeLine = 277;
-                    CCTRLCHNL [ 2]  .UpdateValue ( Functions.Chr (  (int) ( 16 + OUTCONTROLCHNL  .Value - 1 ) )  ) ; 
+                    CCTRLCHNL [ 2]  .UpdateValue ( Functions.Chr ( 16 + OUTCONTROLCHNL  .Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 278;
                     break ; 
                     }
@@ -355,7 +355,7 @@ namespace UserModule_BRAVENO
                     // Output types 4 and 5 start at 8 and 12. These ranges overlap when
                     // OUTCONTROLCHNL is above 4, for example type 4 channel 5 and type 5 channel 1
                     // both give byte 12.
-                    CCTRLCHNL [ 2]  .UpdateValue ( Functions.Chr (  (int) ( 8 + OUTCONTROLCHNL  .Value - 1 ) )  ) ; 
+                    CCTRLCHNL [ 2]  .UpdateValue ( Functions.Chr ( 8 + OUTCONTROLCHNL  .Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 283;
                     break ; 
                     }
@@ -364,7 +364,7 @@ namespace UserModule_BRAVENO
                     
                     {
                     __context__.SourceCodeLine = 287;
-                    CCTRLCHNL [ 2]  .UpdateValue ( Functions.Chr (  (int) ( 12 + OUTCONTROLCHNL  .Value - 1 ) )  ) ; 
+                    CCTRLCHNL [ 2]  .UpdateValue ( Functions.Chr ( 12 + OUTCONTROLCHNL  .Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 288;
                     break ; 
                     }
@@ -374,7 +374,7 @@ namespace UserModule_BRAVENO
             __context__.SourceCodeLine = 291;
             // MIDI status byte: 176 plus MIDICHNL minus 1, so MIDICHNL 1 gives 176 and MIDICHNL 16
             // gives 191. MIDICHNL 0 would give 175, which falls outside this range.
-            CMIDI  .UpdateValue ( Functions.Chr (  (int) ( 176 + MIDICHNL  .Value - 1 ) )  ) ; 
+            CMIDI  .UpdateValue ( Functions.Chr ( 176 + MIDICHNL  .Value - 1 )  ) ; 
             __context__.SourceCodeLine = 293;
             // Builds the 12-character "on" command from one MIDI status byte, the two
             // control-channel bytes and fixed literal bytes. It must run after CMIDI and both

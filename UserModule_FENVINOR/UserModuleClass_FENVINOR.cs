@@ -86,7 +86,7 @@ namespace UserModule_FENVINOR
                 // The analog value is stored without scaling. Only values up to 255 survive the
                 // Chr step in BUILDLVL, so the input range must be kept to the byte the mixer
                 // expects.
-                _SplusNVRAM.NLVL = (ushort) ( SENDLVL  .UshortValue ) ; 
+                _SplusNVRAM.NLVL = SENDLVL  .UshortValue ; 
                 __context__.SourceCodeLine = 187;
                 // The level is stored before the string is built, because BUILDLVL and BUILDFB
                 // both read the NVRAM copy and not the input.
@@ -105,7 +105,7 @@ namespace UserModule_FENVINOR
         __context__.SourceCodeLine = 172;
         // Feedback reports the stored level, not the live input, so it matches the value last sent
         // to the mixer.
-        SENDLVLFB  .Value = (ushort) ( _SplusNVRAM.NLVL ) ; 
+        SENDLVLFB  .Value = _SplusNVRAM.NLVL ; 
         
         }
         
@@ -118,7 +118,7 @@ namespace UserModule_FENVINOR
         { 
         __context__.SourceCodeLine = 177;
         // Chr writes the level as a single byte, e.g. level 100 gives byte 0x64.
-        MakeString ( TOMIXER , "{0}{1}{2}", CCMDPRE , Functions.Chr (  (int) ( _SplusNVRAM.NLVL ) ) , CCMDPOST ) ; 
+        MakeString ( TOMIXER , "{0}{1}{2}", CCMDPRE , Functions.Chr ( _SplusNVRAM.NLVL ) , CCMDPOST ) ; 
         __context__.SourceCodeLine = 178;
         BUILDFB (  __context__  ) ; 
         
@@ -147,7 +147,7 @@ namespace UserModule_FENVINOR
                 
                     {
                     __context__.SourceCodeLine = 199;
-                    CCTRLCHNL [ 1 ]  .UpdateValue ( Functions.Chr (  (int) ( (INCONTROLCHNL  .Value - 1) ) )  ) ; 
+                    CCTRLCHNL [ 1 ]  .UpdateValue ( Functions.Chr ( INCONTROLCHNL  .Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 200;
                     break ; 
                     } 
@@ -156,7 +156,7 @@ namespace UserModule_FENVINOR
                 
                     {
                     __context__.SourceCodeLine = 204;
-                    CCTRLCHNL [ 1 ]  .UpdateValue ( Functions.Chr (  (int) ( (8 + (INCONTROLCHNL  .Value - 1)) ) )  ) ; 
+                    CCTRLCHNL [ 1 ]  .UpdateValue ( Functions.Chr ( 8 + (INCONTROLCHNL  .Value - 1) )  ) ; 
                     __context__.SourceCodeLine = 205;
                     break ; 
                     } 
@@ -165,7 +165,7 @@ namespace UserModule_FENVINOR
                 
                     {
                     __context__.SourceCodeLine = 209;
-                    CCTRLCHNL [ 1 ]  .UpdateValue ( Functions.Chr (  (int) ( (16 + (INCONTROLCHNL  .Value - 1)) ) )  ) ; 
+                    CCTRLCHNL [ 1 ]  .UpdateValue ( Functions.Chr ( 16 + (INCONTROLCHNL  .Value - 1) )  ) ; 
                     __context__.SourceCodeLine = 210;
                     break ; 
                     } 
@@ -174,7 +174,7 @@ namespace UserModule_FENVINOR
                 
                     {
                     __context__.SourceCodeLine = 214;
-                    CCTRLCHNL [ 1 ]  .UpdateValue ( Functions.Chr (  (int) ( (32 + (INCONTROLCHNL  .Value - 1)) ) )  ) ; 
+                    CCTRLCHNL [ 1 ]  .UpdateValue ( Functions.Chr ( 32 + (INCONTROLCHNL  .Value - 1) )  ) ; 
                     __context__.SourceCodeLine = 215;
                     break ; 
                     } 
@@ -183,7 +183,7 @@ namespace UserModule_FENVINOR
                 
                     {
                     __context__.SourceCodeLine = 219;
-                    CCTRLCHNL [ 1 ]  .UpdateValue ( Functions.Chr (  (int) ( (64 + (INCONTROLCHNL  .Value - 1)) ) )  ) ; 
+                    CCTRLCHNL [ 1 ]  .UpdateValue ( Functions.Chr ( 64 + (INCONTROLCHNL  .Value - 1) )  ) ; 
                     __context__.SourceCodeLine = 220;
                     break ; 
                     } 
@@ -192,7 +192,7 @@ namespace UserModule_FENVINOR
                 
                     {
                     __context__.SourceCodeLine = 224;
-                    CCTRLCHNL [ 1 ]  .UpdateValue ( Functions.Chr (  (int) ( (80 + (INCONTROLCHNL  .Value - 1)) ) )  ) ; 
+                    CCTRLCHNL [ 1 ]  .UpdateValue ( Functions.Chr ( 80 + (INCONTROLCHNL  .Value - 1) )  ) ; 
                     __context__.SourceCodeLine = 225;
                     break ; 
                     } 
@@ -203,7 +203,7 @@ namespace UserModule_FENVINOR
                     __context__.SourceCodeLine = 229;
                     // The base offsets are not in ascending order by type (7 is 104, 8 is 96, 9 is
                     // 103), so each case must be kept as written and not replaced by a formula.
-                    CCTRLCHNL [ 1 ]  .UpdateValue ( Functions.Chr (  (int) ( (104 + (INCONTROLCHNL  .Value - 1)) ) )  ) ; 
+                    CCTRLCHNL [ 1 ]  .UpdateValue ( Functions.Chr ( 104 + (INCONTROLCHNL  .Value - 1) )  ) ; 
                     __context__.SourceCodeLine = 230;
                     break ; 
                     } 
@@ -212,7 +212,7 @@ namespace UserModule_FENVINOR
                 
                     {
                     __context__.SourceCodeLine = 234;
-                    CCTRLCHNL [ 1 ]  .UpdateValue ( Functions.Chr (  (int) ( (96 + (INCONTROLCHNL  .Value - 1)) ) )  ) ; 
+                    CCTRLCHNL [ 1 ]  .UpdateValue ( Functions.Chr ( 96 + (INCONTROLCHNL  .Value - 1) )  ) ; 
                     __context__.SourceCodeLine = 235;
                     break ; 
                     } 
@@ -221,7 +221,7 @@ namespace UserModule_FENVINOR
                 
                     {
                     __context__.SourceCodeLine = 239;
-                    CCTRLCHNL [ 1 ]  .UpdateValue ( Functions.Chr (  (int) ( (103 + (INCONTROLCHNL  .Value - 1)) ) )  ) ; 
+                    CCTRLCHNL [ 1 ]  .UpdateValue ( Functions.Chr ( 103 + (INCONTROLCHNL  .Value - 1) )  ) ; 
                     __context__.SourceCodeLine = 240;
                     break ; 
                     } 
@@ -230,7 +230,7 @@ namespace UserModule_FENVINOR
                 
                     {
                     __context__.SourceCodeLine = 244;
-                    CCTRLCHNL [ 1 ]  .UpdateValue ( Functions.Chr (  (int) ( (108 + (INCONTROLCHNL  .Value - 1)) ) )  ) ; 
+                    CCTRLCHNL [ 1 ]  .UpdateValue ( Functions.Chr ( 108 + (INCONTROLCHNL  .Value - 1) )  ) ; 
                     __context__.SourceCodeLine = 245;
                     break ; 
                     } 
@@ -248,7 +248,7 @@ namespace UserModule_FENVINOR
                 
                     {
                     __context__.SourceCodeLine = 252;
-                    CCTRLCHNL [ 2 ]  .UpdateValue ( Functions.Chr (  (int) ( (OUTCONTROLCHNL  .Value - 1) ) )  ) ; 
+                    CCTRLCHNL [ 2 ]  .UpdateValue ( Functions.Chr ( OUTCONTROLCHNL  .Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 253;
                     break ; 
                     } 
@@ -257,7 +257,7 @@ namespace UserModule_FENVINOR
                 
                     {
                     __context__.SourceCodeLine = 257;
-                    CCTRLCHNL [ 2 ]  .UpdateValue ( Functions.Chr (  (int) ( (8 + (OUTCONTROLCHNL  .Value - 1)) ) )  ) ; 
+                    CCTRLCHNL [ 2 ]  .UpdateValue ( Functions.Chr ( 8 + (OUTCONTROLCHNL  .Value - 1) )  ) ; 
                     __context__.SourceCodeLine = 258;
                     break ; 
                     } 
@@ -266,7 +266,7 @@ namespace UserModule_FENVINOR
                 
                     {
                     __context__.SourceCodeLine = 262;
-                    CCTRLCHNL [ 2 ]  .UpdateValue ( Functions.Chr (  (int) ( (16 + (OUTCONTROLCHNL  .Value - 1)) ) )  ) ; 
+                    CCTRLCHNL [ 2 ]  .UpdateValue ( Functions.Chr ( 16 + (OUTCONTROLCHNL  .Value - 1) )  ) ; 
                     __context__.SourceCodeLine = 263;
                     break ; 
                     } 
@@ -275,7 +275,7 @@ namespace UserModule_FENVINOR
                 
                     {
                     __context__.SourceCodeLine = 267;
-                    CCTRLCHNL [ 2 ]  .UpdateValue ( Functions.Chr (  (int) ( (12 + (OUTCONTROLCHNL  .Value - 1)) ) )  ) ; 
+                    CCTRLCHNL [ 2 ]  .UpdateValue ( Functions.Chr ( 12 + (OUTCONTROLCHNL  .Value - 1) )  ) ; 
                     __context__.SourceCodeLine = 268;
                     break ; 
                     } 
@@ -285,7 +285,7 @@ namespace UserModule_FENVINOR
             __context__.SourceCodeLine = 272;
             // This builds the control-change status byte. It is 0xB0 plus the 1-based MIDI channel
             // minus 1, so MIDI channel 1 gives 176 and channel 16 gives 191.
-            CMIDI  .UpdateValue ( Functions.Chr (  (int) ( (176 + (MIDICHNL  .Value - 1)) ) )  ) ; 
+            CMIDI  .UpdateValue ( Functions.Chr ( 176 + (MIDICHNL  .Value - 1) )  ) ; 
             __context__.SourceCodeLine = 274;
             // The prefix repeats the status byte before each controller/value pair. Its layout is
             // the status byte, 'c', the source byte, the status byte, "b ", the status byte, then

@@ -38,9 +38,9 @@ namespace UserModule_MELBELIO
             __context__.SourceCodeLine = 145;
             // NSTATE is kept at 0 or 1 by the handlers, so ASSIGNONFB and ASSIGNOFFFB are always
             // opposite.
-            ASSIGNONFB  .Value = (ushort) ( _SplusNVRAM.NSTATE ) ; 
+            ASSIGNONFB  .Value = _SplusNVRAM.NSTATE ; 
             __context__.SourceCodeLine = 146;
-            ASSIGNOFFFB  .Value = (ushort) ( Functions.Not( _SplusNVRAM.NSTATE ) ) ; 
+            ASSIGNOFFFB  .Value = Functions.Not( _SplusNVRAM.NSTATE ) ; 
             
             }
             
@@ -85,7 +85,7 @@ namespace UserModule_MELBELIO
                 __context__.SourceCodeLine = 163;
                 // State is written to NVRAM before the message is sent, so a repeated push resends
                 // the on message even when already assigned.
-                _SplusNVRAM.NSTATE = (ushort) ( 1 ) ; 
+                _SplusNVRAM.NSTATE = 1 ; 
                 __context__.SourceCodeLine = 164;
                 BUILDASSIGN (  __context__  ) ; 
                 
@@ -108,7 +108,7 @@ namespace UserModule_MELBELIO
             
             __context__.SourceCodeLine = 168;
             // Setting 0 selects the off message in BUILDASSIGN.
-            _SplusNVRAM.NSTATE = (ushort) ( 0 ) ; 
+            _SplusNVRAM.NSTATE = 0 ; 
             __context__.SourceCodeLine = 169;
             BUILDASSIGN (  __context__  ) ; 
             
@@ -166,7 +166,7 @@ public override object FunctionMain (  object __obj__ )
                 __context__.SourceCodeLine = 186;
                 // Each channel type maps the one-based channel number onto its own byte range by
                 // adding a type offset and subtracting 1. Example: type 1, channel 5 gives byte 4.
-                CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( (CONTROLCHNL.Value - 1) )  )  ) ; 
+                CCTRLCHNL  .UpdateValue ( Functions.Chr ( CONTROLCHNL.Value - 1 )  ) ; 
                 __context__.SourceCodeLine = 187;
                 break ; 
                 }
@@ -177,7 +177,7 @@ public override object FunctionMain (  object __obj__ )
                 __context__.SourceCodeLine = 191;
                 // Type 2 starts at offset 8, so channel 1 gives byte 8 and channel 3 gives byte
                 // 10.
-                CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( (8 + CONTROLCHNL.Value - 1) )  )  ) ; 
+                CCTRLCHNL  .UpdateValue ( Functions.Chr ( 8 + CONTROLCHNL.Value - 1 )  ) ; 
                 __context__.SourceCodeLine = 192;
                 break ; 
                 }
@@ -186,7 +186,7 @@ public override object FunctionMain (  object __obj__ )
             
                 {
                 __context__.SourceCodeLine = 196;
-                CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( (16 + CONTROLCHNL.Value - 1) )  )  ) ; 
+                CCTRLCHNL  .UpdateValue ( Functions.Chr ( 16 + CONTROLCHNL.Value - 1 )  ) ; 
                 __context__.SourceCodeLine = 197;
                 break ; 
                 }
@@ -195,7 +195,7 @@ public override object FunctionMain (  object __obj__ )
             
                 {
                 __context__.SourceCodeLine = 202;
-                CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( (32 + CONTROLCHNL.Value - 1) )  )  ) ; 
+                CCTRLCHNL  .UpdateValue ( Functions.Chr ( 32 + CONTROLCHNL.Value - 1 )  ) ; 
                 __context__.SourceCodeLine = 203;
                 break ; 
                 }
@@ -204,7 +204,7 @@ public override object FunctionMain (  object __obj__ )
             
                 {
                 __context__.SourceCodeLine = 207;
-                CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( (64 + CONTROLCHNL.Value - 1) )  )  ) ; 
+                CCTRLCHNL  .UpdateValue ( Functions.Chr ( 64 + CONTROLCHNL.Value - 1 )  ) ; 
                 __context__.SourceCodeLine = 208;
                 break ; 
                 }
@@ -213,7 +213,7 @@ public override object FunctionMain (  object __obj__ )
             
                 {
                 __context__.SourceCodeLine = 212;
-                CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( (80 + CONTROLCHNL.Value - 1) )  )  ) ; 
+                CCTRLCHNL  .UpdateValue ( Functions.Chr ( 80 + CONTROLCHNL.Value - 1 )  ) ; 
                 __context__.SourceCodeLine = 213;
                 break ; 
                 }
@@ -225,7 +225,7 @@ public override object FunctionMain (  object __obj__ )
                 // Offsets are not in ascending order by type: type 7 uses 104 while type 8 uses
                 // 96, type 9 uses 103 and type 10 uses 108, so ranges of types 7, 9 and 10 can
                 // overlap for larger channel numbers.
-                CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( (104 + CONTROLCHNL.Value - 1) )  )  ) ; 
+                CCTRLCHNL  .UpdateValue ( Functions.Chr ( 104 + CONTROLCHNL.Value - 1 )  ) ; 
                 __context__.SourceCodeLine = 218;
                 break ; 
                 }
@@ -234,7 +234,7 @@ public override object FunctionMain (  object __obj__ )
             
                 {
                 __context__.SourceCodeLine = 222;
-                CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( (96 + CONTROLCHNL.Value - 1) )  )  ) ; 
+                CCTRLCHNL  .UpdateValue ( Functions.Chr ( 96 + CONTROLCHNL.Value - 1 )  ) ; 
                 __context__.SourceCodeLine = 223;
                 break ; 
                 }
@@ -243,7 +243,7 @@ public override object FunctionMain (  object __obj__ )
             
                 {
                 __context__.SourceCodeLine = 227;
-                CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( (103 + CONTROLCHNL.Value - 1) )  )  ) ; 
+                CCTRLCHNL  .UpdateValue ( Functions.Chr ( 103 + CONTROLCHNL.Value - 1 )  ) ; 
                 __context__.SourceCodeLine = 228;
                 break ; 
                 }
@@ -252,7 +252,7 @@ public override object FunctionMain (  object __obj__ )
             
                 {
                 __context__.SourceCodeLine = 232;
-                CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( (108 + CONTROLCHNL.Value - 1) )  )  ) ; 
+                CCTRLCHNL  .UpdateValue ( Functions.Chr ( 108 + CONTROLCHNL.Value - 1 )  ) ; 
                 __context__.SourceCodeLine = 233;
                 break ; 
                 }
@@ -262,11 +262,11 @@ public override object FunctionMain (  object __obj__ )
         __context__.SourceCodeLine = 236;
         // MIDI status byte 176 plus MIDI channel minus 1, so channels 1 to 16 give bytes 176 to
         // 191. A channel of 0 gives 175, which is outside that status range.
-        CMIDI  .UpdateValue ( Functions.Chr (  (int) ( (176 + MIDICHNL.Value - 1) )  )  ) ; 
+        CMIDI  .UpdateValue ( Functions.Chr ( 176 + MIDICHNL.Value - 1 )  ) ; 
         __context__.SourceCodeLine = 237;
-        CMUTEGRP [ 1]  .UpdateValue ( Functions.Chr (  (int) ( (MUTEGROUP.Value - 1) )  )  ) ; 
+        CMUTEGRP [ 1]  .UpdateValue ( Functions.Chr ( MUTEGROUP.Value - 1 )  ) ; 
         __context__.SourceCodeLine = 238;
-        CMUTEGRP [ 2]  .UpdateValue ( Functions.Chr (  (int) ( (64 + MUTEGROUP.Value - 1) )  )  ) ; 
+        CMUTEGRP [ 2]  .UpdateValue ( Functions.Chr ( 64 + MUTEGROUP.Value - 1 )  ) ; 
         __context__.SourceCodeLine = 240;
         // On and off messages share one layout and differ only in the group byte: CMUTEGRP[2]
         // (group plus 64) assigns, CMUTEGRP[1] (group minus 1) removes. Example: group 3 gives

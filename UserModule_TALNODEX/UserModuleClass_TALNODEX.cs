@@ -75,9 +75,9 @@ namespace UserModule_TALNODEX
             __context__.SourceCodeLine = 133;
             // The on feedback follows the stored state directly. The off feedback is its logical
             // inverse, so exactly one of the two is high.
-            ASSIGNONFB  .Value = (int) (_SplusNVRAM.NSTATE); 
+            ASSIGNONFB  .Value = _SplusNVRAM.NSTATE ; 
             __context__.SourceCodeLine = 134;
-            ASSIGNOFFFB  .Value = (int) (Functions.Not( _SplusNVRAM.NSTATE )); 
+            ASSIGNOFFFB  .Value = Functions.Not( _SplusNVRAM.NSTATE ) ; 
             
             }
             
@@ -118,7 +118,7 @@ namespace UserModule_TALNODEX
                 __context__.SourceCodeLine = 151;
                 // The stored state is written before the message is built, because BUILDASSIGN
                 // reads it back to choose the string.
-                _SplusNVRAM.NSTATE = (ushort) ( 1 ) ; 
+                _SplusNVRAM.NSTATE = 1 ; 
                 __context__.SourceCodeLine = 152;
                 BUILDASSIGN ( __context__ ) ; 
                 
@@ -139,7 +139,7 @@ namespace UserModule_TALNODEX
             __context__.SourceCodeLine = 156;
             // The state is set to 0 before BUILDASSIGN reads it, which makes BUILDASSIGN choose
             // the off string.
-            _SplusNVRAM.NSTATE = (ushort) ( 0 ) ; 
+            _SplusNVRAM.NSTATE = 0 ; 
             __context__.SourceCodeLine = 157;
             BUILDASSIGN ( __context__ ) ; 
         }
@@ -183,7 +183,7 @@ namespace UserModule_TALNODEX
             // Each control type adds its own base to the one-based control channel. For example,
             // type 2 with channel 3 gives Chr(8 + 3 - 1) = Chr(10). A type outside 1 to 10 leaves
             // CCTRLCHNL empty, so the built strings carry no control byte.
-            switch ((int)CONTROLTYPE  .Value) 
+            switch (CONTROLTYPE  .Value) 
                 { 
                 case 1 :
                     { 

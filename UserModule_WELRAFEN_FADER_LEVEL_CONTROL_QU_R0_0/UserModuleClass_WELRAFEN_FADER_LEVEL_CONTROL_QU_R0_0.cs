@@ -33,7 +33,7 @@ namespace UserModule_WELRAFEN_FADER_LEVEL_CONTROL_QU_R0_0
             /// restarts; it starts at 0.
             /// </summary>
             [SplusStructAttribute(0, false, true)]
-            public ushort NLVL = (ushort)(0);
+            public ushort NLVL = 0;
             
             
             public SplusNVRAM( SplusObject __caller__ ) : base( __caller__ ) {}
@@ -69,7 +69,7 @@ namespace UserModule_WELRAFEN_FADER_LEVEL_CONTROL_QU_R0_0
             { 
             
             __context__.SourceCodeLine = 135;
-            FDRLVLFB.Value = (ushort) ( _SplusNVRAM.NLVL ) ; 
+            FDRLVLFB.Value = _SplusNVRAM.NLVL ; 
             
             }
             
@@ -80,7 +80,7 @@ namespace UserModule_WELRAFEN_FADER_LEVEL_CONTROL_QU_R0_0
             // The level is sent as one raw character, so a level above 255 will not fit in one
             // byte; the message is the prepared prefix, the level character, the MIDI status
             // character again, then a fixed "&" and a fixed control character.
-            MakeString ( TOMIXER , "{0}{1}{2}&" + "\u0007", CCMD , Functions.Chr ( (int) ( _SplusNVRAM.NLVL ) ) , CMIDI ) ; 
+            MakeString ( TOMIXER , "{0}{1}{2}&" + "\u0007", CCMD , Functions.Chr ( _SplusNVRAM.NLVL ) , CMIDI ) ; 
             __context__.SourceCodeLine = 141;
             BUILDFB (  __context__  ) ; 
             
@@ -100,7 +100,7 @@ namespace UserModule_WELRAFEN_FADER_LEVEL_CONTROL_QU_R0_0
                 __context__.SourceCodeLine = 149;
                 // The level is stored before the message is built, because the message and the
                 // feedback both read the stored value.
-                _SplusNVRAM.NLVL = (ushort) ( FDRLVL.UshortValue ) ; 
+                _SplusNVRAM.NLVL = FDRLVL.UshortValue ; 
                 __context__.SourceCodeLine = 150;
                 BUILDLVL (  __context__  ) ; 
                 
@@ -125,14 +125,14 @@ namespace UserModule_WELRAFEN_FADER_LEVEL_CONTROL_QU_R0_0
             // zero-based by the trailing minus one. For example, type 2 with channel 3 gives 8 + 3
             // - 1 = 10. The bases are not in increasing order by type; type 7 uses 104 and type 8
             // uses 96.
-            switch ((int)CONTROLTYPE.Value) 
+            switch (CONTROLTYPE.Value) 
             
                 { 
                 case 1 : 
                     { 
                     __context__.SourceCodeLine = 162;
                     // Channel 0 gives -1 here, which is not a valid character code.
-                    CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( CONTROLCHNL.Value ) - 1 )  ) ; 
+                    CCTRLCHNL  .UpdateValue ( Functions.Chr ( CONTROLCHNL.Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 163;
                     break ; 
                     } 
@@ -140,7 +140,7 @@ namespace UserModule_WELRAFEN_FADER_LEVEL_CONTROL_QU_R0_0
                 case 2 : 
                     { 
                     __context__.SourceCodeLine = 167;
-                    CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( 8 + CONTROLCHNL.Value ) - 1 )  ) ; 
+                    CCTRLCHNL  .UpdateValue ( Functions.Chr ( 8 + CONTROLCHNL.Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 168;
                     break ; 
                     } 
@@ -148,7 +148,7 @@ namespace UserModule_WELRAFEN_FADER_LEVEL_CONTROL_QU_R0_0
                 case 3 : 
                     { 
                     __context__.SourceCodeLine = 172;
-                    CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( 16 + CONTROLCHNL.Value ) - 1 )  ) ; 
+                    CCTRLCHNL  .UpdateValue ( Functions.Chr ( 16 + CONTROLCHNL.Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 173;
                     break ; 
                     } 
@@ -156,7 +156,7 @@ namespace UserModule_WELRAFEN_FADER_LEVEL_CONTROL_QU_R0_0
                 case 4 : 
                     { 
                     __context__.SourceCodeLine = 178;
-                    CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( 32 + CONTROLCHNL.Value ) - 1 )  ) ; 
+                    CCTRLCHNL  .UpdateValue ( Functions.Chr ( 32 + CONTROLCHNL.Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 179;
                     break ; 
                     } 
@@ -164,7 +164,7 @@ namespace UserModule_WELRAFEN_FADER_LEVEL_CONTROL_QU_R0_0
                 case 5 : 
                     { 
                     __context__.SourceCodeLine = 183;
-                    CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( 64 + CONTROLCHNL.Value ) - 1 )  ) ; 
+                    CCTRLCHNL  .UpdateValue ( Functions.Chr ( 64 + CONTROLCHNL.Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 184;
                     break ; 
                     } 
@@ -172,7 +172,7 @@ namespace UserModule_WELRAFEN_FADER_LEVEL_CONTROL_QU_R0_0
                 case 6 : 
                     { 
                     __context__.SourceCodeLine = 188;
-                    CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( 80 + CONTROLCHNL.Value ) - 1 )  ) ; 
+                    CCTRLCHNL  .UpdateValue ( Functions.Chr ( 80 + CONTROLCHNL.Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 189;
                     break ; 
                     } 
@@ -180,7 +180,7 @@ namespace UserModule_WELRAFEN_FADER_LEVEL_CONTROL_QU_R0_0
                 case 7 : 
                     { 
                     __context__.SourceCodeLine = 193;
-                    CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( 104 + CONTROLCHNL.Value ) - 1 )  ) ; 
+                    CCTRLCHNL  .UpdateValue ( Functions.Chr ( 104 + CONTROLCHNL.Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 194;
                     break ; 
                     } 
@@ -188,7 +188,7 @@ namespace UserModule_WELRAFEN_FADER_LEVEL_CONTROL_QU_R0_0
                 case 8 : 
                     { 
                     __context__.SourceCodeLine = 198;
-                    CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( 96 + CONTROLCHNL.Value ) - 1 )  ) ; 
+                    CCTRLCHNL  .UpdateValue ( Functions.Chr ( 96 + CONTROLCHNL.Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 199;
                     break ; 
                     } 
@@ -196,7 +196,7 @@ namespace UserModule_WELRAFEN_FADER_LEVEL_CONTROL_QU_R0_0
                 case 9 : 
                     { 
                     __context__.SourceCodeLine = 203;
-                    CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( 103 + CONTROLCHNL.Value ) - 1 )  ) ; 
+                    CCTRLCHNL  .UpdateValue ( Functions.Chr ( 103 + CONTROLCHNL.Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 204;
                     break ; 
                     } 
@@ -204,7 +204,7 @@ namespace UserModule_WELRAFEN_FADER_LEVEL_CONTROL_QU_R0_0
                 case 10 : 
                     { 
                     __context__.SourceCodeLine = 208;
-                    CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( 108 + CONTROLCHNL.Value ) - 1 )  ) ; 
+                    CCTRLCHNL  .UpdateValue ( Functions.Chr ( 108 + CONTROLCHNL.Value - 1 )  ) ; 
                     __context__.SourceCodeLine = 209;
                     break ; 
                     } 
@@ -214,7 +214,7 @@ namespace UserModule_WELRAFEN_FADER_LEVEL_CONTROL_QU_R0_0
             __context__.SourceCodeLine = 212;
             // MIDI channel 1 maps to status character 176 and channel 16 to 191; a parameter of 0
             // or above 16 produces a character outside that range.
-            CMIDI  .UpdateValue ( Functions.Chr (  (int) ( 176 + MIDICHNL.Value ) - 1 )  ) ; 
+            CMIDI  .UpdateValue ( Functions.Chr ( 176 + MIDICHNL.Value - 1 )  ) ; 
             __context__.SourceCodeLine = 214;
             // The command prefix repeats the MIDI status character four times around fixed bytes;
             // the channel character sits after the first "c". With MIDI channel 1 and fader type

@@ -58,9 +58,9 @@ namespace UserModule_WELRAFEN_MUTE_CONTROL_QU_R0_0
             private void BUILDFB (  SplusExecutionContext __context__ ) 
                 { 
                 __context__.SourceCodeLine = 134;
-                MUTEONFB  .Value = (ushort) (_SplusNVRAM.NSTATE) ; 
+                MUTEONFB  .Value = _SplusNVRAM.NSTATE ; 
                 __context__.SourceCodeLine = 135;
-                MUTEOFFFB  .Value = (ushort) ( Functions.Not( _SplusNVRAM.NSTATE ) ) ; 
+                MUTEOFFFB  .Value = Functions.Not( _SplusNVRAM.NSTATE ) ; 
                 }
             
             /// <summary>
@@ -106,7 +106,7 @@ namespace UserModule_WELRAFEN_MUTE_CONTROL_QU_R0_0
                 {
                     SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                     __context__.SourceCodeLine = 152;
-                    _SplusNVRAM.NSTATE = (ushort) (1) ; 
+                    _SplusNVRAM.NSTATE = 1 ; 
                     __context__.SourceCodeLine = 153;
                     BUILDMUTE ( __context__ ) ;
                 }
@@ -130,7 +130,7 @@ namespace UserModule_WELRAFEN_MUTE_CONTROL_QU_R0_0
             {
                 SplusExecutionContext __context__ = SplusThreadStartCode(__SignalEventArg__);
                 __context__.SourceCodeLine = 157;
-                _SplusNVRAM.NSTATE = (ushort) (0) ; 
+                _SplusNVRAM.NSTATE = 0 ; 
                 __context__.SourceCodeLine = 158;
                 BUILDMUTE ( __context__ ) ;
             }
@@ -185,7 +185,7 @@ public override object FunctionMain (  object __obj__ )
         // CONTROLTYPE picks a base offset that is added to the 1-based CONTROLCHNL. For example,
         // type 2 with channel 3 gives Chr(8 + 2) = byte 10. A type outside 1..10 leaves CCTRLCHNL
         // unchanged.
-        switch ((int)(CONTROLTYPE  .Value))
+        switch (CONTROLTYPE  .Value)
         
             { 
             case 1 : 
@@ -193,7 +193,7 @@ public override object FunctionMain (  object __obj__ )
                 { 
                 __context__.SourceCodeLine = 175;
                 // Channel numbers are 1-based, so 1 is subtracted before the offset is added.
-                CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( (CONTROLCHNL  .Value - 1) ) )  ) ; 
+                CCTRLCHNL  .UpdateValue ( Functions.Chr ( CONTROLCHNL  .Value - 1 )  ) ; 
                 __context__.SourceCodeLine = 176;
                 break ; 
                 } 
@@ -202,7 +202,7 @@ public override object FunctionMain (  object __obj__ )
             
                 { 
                 __context__.SourceCodeLine = 180;
-                CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( (8 + (CONTROLCHNL  .Value - 1)) ) )  ) ; 
+                CCTRLCHNL  .UpdateValue ( Functions.Chr ( 8 + (CONTROLCHNL  .Value - 1) )  ) ; 
                 __context__.SourceCodeLine = 181;
                 break ; 
                 } 
@@ -211,7 +211,7 @@ public override object FunctionMain (  object __obj__ )
             
                 { 
                 __context__.SourceCodeLine = 185;
-                CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( (16 + (CONTROLCHNL  .Value - 1)) ) )  ) ; 
+                CCTRLCHNL  .UpdateValue ( Functions.Chr ( 16 + (CONTROLCHNL  .Value - 1) )  ) ; 
                 __context__.SourceCodeLine = 186;
                 break ; 
                 } 
@@ -220,7 +220,7 @@ public override object FunctionMain (  object __obj__ )
             
                 { 
                 __context__.SourceCodeLine = 191;
-                CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( (32 + (CONTROLCHNL  .Value - 1)) ) )  ) ; 
+                CCTRLCHNL  .UpdateValue ( Functions.Chr ( 32 + (CONTROLCHNL  .Value - 1) )  ) ; 
                 __context__.SourceCodeLine = 192;
                 break ; 
                 } 
@@ -229,7 +229,7 @@ public override object FunctionMain (  object __obj__ )
             
                 { 
                 __context__.SourceCodeLine = 196;
-                CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( (64 + (CONTROLCHNL  .Value - 1)) ) )  ) ; 
+                CCTRLCHNL  .UpdateValue ( Functions.Chr ( 64 + (CONTROLCHNL  .Value - 1) )  ) ; 
                 __context__.SourceCodeLine = 197;
                 break ; 
                 } 
@@ -238,7 +238,7 @@ public override object FunctionMain (  object __obj__ )
             
                 { 
                 __context__.SourceCodeLine = 201;
-                CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( (80 + (CONTROLCHNL  .Value - 1)) ) )  ) ; 
+                CCTRLCHNL  .UpdateValue ( Functions.Chr ( 80 + (CONTROLCHNL  .Value - 1) )  ) ; 
                 __context__.SourceCodeLine = 202;
                 break ; 
                 } 
@@ -249,7 +249,7 @@ public override object FunctionMain (  object __obj__ )
                 __context__.SourceCodeLine = 206;
                 // The bases are not in ascending order: type 7 uses 104, type 8 uses 96 and type 9
                 // uses 103. Keep each case matched to its own number.
-                CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( (104 + (CONTROLCHNL  .Value - 1)) ) )  ) ; 
+                CCTRLCHNL  .UpdateValue ( Functions.Chr ( 104 + (CONTROLCHNL  .Value - 1) )  ) ; 
                 __context__.SourceCodeLine = 207;
                 break ; 
                 } 
@@ -258,7 +258,7 @@ public override object FunctionMain (  object __obj__ )
             
                 { 
                 __context__.SourceCodeLine = 211;
-                CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( (96 + (CONTROLCHNL  .Value - 1)) ) )  ) ; 
+                CCTRLCHNL  .UpdateValue ( Functions.Chr ( 96 + (CONTROLCHNL  .Value - 1) )  ) ; 
                 __context__.SourceCodeLine = 212;
                 break ; 
                 } 
@@ -267,7 +267,7 @@ public override object FunctionMain (  object __obj__ )
             
                 { 
                 __context__.SourceCodeLine = 216;
-                CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( (103 + (CONTROLCHNL  .Value - 1)) ) )  ) ; 
+                CCTRLCHNL  .UpdateValue ( Functions.Chr ( 103 + (CONTROLCHNL  .Value - 1) )  ) ; 
                 __context__.SourceCodeLine = 217;
                 break ; 
                 } 
@@ -276,7 +276,7 @@ public override object FunctionMain (  object __obj__ )
             
                 { 
                 __context__.SourceCodeLine = 221;
-                CCTRLCHNL  .UpdateValue ( Functions.Chr (  (int) ( (108 + (CONTROLCHNL  .Value - 1)) ) )  ) ; 
+                CCTRLCHNL  .UpdateValue ( Functions.Chr ( 108 + (CONTROLCHNL  .Value - 1) )  ) ; 
                 __context__.SourceCodeLine = 222;
                 break ; 
                 } 
@@ -287,9 +287,9 @@ public override object FunctionMain (  object __obj__ )
         // 144 (0x90) is a MIDI note-on status byte and 128 (0x80) is a note-off status byte. The
         // MIDI channel is 1-based, so MIDI channel 1 gives 0x90 and 0x80, and MIDI channel 16
         // gives 0x9F and 0x8F.
-        CMIDI [ 1] . UpdateValue ( Functions.Chr (  (int) ( (144 + (MIDICHNL  .Value - 1)) ) )  ) ; 
+        CMIDI [ 1] . UpdateValue ( Functions.Chr ( 144 + (MIDICHNL  .Value - 1) )  ) ; 
         __context__.SourceCodeLine = 226;
-        CMIDI [ 2] . UpdateValue ( Functions.Chr (  (int) ( (128 + (MIDICHNL  .Value - 1)) ) )  ) ; 
+        CMIDI [ 2] . UpdateValue ( Functions.Chr ( 128 + (MIDICHNL  .Value - 1) )  ) ; 
         __context__.SourceCodeLine = 227;
         // Each message is six bytes: note-on status, control byte and velocity, then note-off
         // status, the same control byte and 0. The only difference between the two is the on
