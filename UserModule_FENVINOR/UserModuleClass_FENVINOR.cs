@@ -313,9 +313,9 @@ namespace UserModule_FENVINOR
         InitialParametersClass.ResolveHostName = __socketinfo__.ResolveHostName;
         _SplusNVRAM = new SplusNVRAM( this );
         
-        // Each string is sized to its content: 1 byte for the status and channel strings, and 11
-        // bytes for the prefix, with spare room in each. Growing a format string past 12 would
-        // truncate the command.
+        // Each string is sized to its content: 1 byte for the status and channel strings, 8 bytes
+        // for the prefix and 3 for the suffix, with spare room in each. Growing a format string past
+        // 12 would truncate the command.
         CMIDI  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 2, this );
         CCMDPRE  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 12, this );
         CCMDPOST  = new CrestronString( CrestronStringEncoding.eEncodingASCII, 12, this );
